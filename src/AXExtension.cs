@@ -1,6 +1,8 @@
 using System;
 using Microsoft.VisualStudio.TestTools.UITest.Extension;
 
+[assembly: UITestExtensionPackage("AXExtension", typeof(AXExtension.AXExtension))]
+
 namespace AXExtension
 {
     /// <summary>

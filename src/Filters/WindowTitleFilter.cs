@@ -48,7 +48,7 @@ namespace AXExtension.Filters
         /// <summary>
         /// Splits the title at any character that is neither a letter nor whitespace, and drops
         /// everything in parentheses. For example, "Sales order (1) CG12" gives ["Sales order ",
-        /// "CG"].
+        /// " CG"].
         /// </summary>
         IEnumerable<string> LetterFragments(string str)
         {
