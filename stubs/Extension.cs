@@ -15,11 +15,8 @@ namespace Microsoft.VisualStudio.TestTools.UITest.Extension
     {
         public UITestExtensionPackageAttribute(string packageName, Type packageType)
         {
-            PackageName = packageName;
             PackageType = packageType;
         }
-
-        public string PackageName { get; private set; }
 
         public Type PackageType { get; private set; }
     }
