@@ -180,6 +180,9 @@ namespace AXExtension.Tests
             Record(Add(window, "OK", "Button"));
             Assert.Equal(new object[] { "Sales order ", " CG", "Window", "AxForm" }, Conditions(window).Select(c => c.Value));
             Assert.Equal(PropertyConditionOperator.Contains, Conditions(window)[1].PropertyOperator);
+            window.QueryId.Condition = new PropertyCondition("ClassName", "AxForm");
+            Record(window.Children[0]);
+            Assert.Equal(new object[] { "Sales order ", " CG", "AxForm" }, Conditions(window).Select(c => c.Value));
         }
     }
 }

@@ -25,6 +25,7 @@ namespace AXExtension.Filters
                 return stack.Peek().UIElement.ControlTypeName == "Cell" &&
                     stack.Count >= 2 &&
                     stack.Peek(1).UIElement != null &&
+                    stack.Peek(1).UIElement.Name != null &&
                     stack.Peek(1).UIElement.Name.Contains("lookup button");
             });
         }

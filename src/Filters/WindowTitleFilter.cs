@@ -33,9 +33,9 @@ namespace AXExtension.Filters
             List<IQueryCondition> newConditions = new List<IQueryCondition>(
                 LetterFragments(action.UIElement.TopLevelElement.Name)
                 .Select(s => new PropertyCondition("Name", s, PropertyConditionOperator.Contains)));
-            // Assumes the top-level condition is an AndCondition. Any other condition type makes
-            // the cast yield null.
-            foreach(var condition in (action.UIElement.TopLevelElement.QueryId.Condition as AndCondition).Conditions)
+            // A top-level condition that is not an AndCondition is taken as the only condition.
+            var topCondition = action.UIElement.TopLevelElement.QueryId.Condition;
+            foreach(var condition in (topCondition as AndCondition)?.Conditions ?? new[] { topCondition })
             {
                 if(condition is PropertyCondition && (condition as PropertyCondition).PropertyName != "Name")
                 {
