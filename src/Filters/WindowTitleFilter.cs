@@ -35,7 +35,7 @@ namespace AXExtension.Filters
                 .Select(s => new PropertyCondition("Name", s, PropertyConditionOperator.Contains)));
             // A top-level condition that is not an AndCondition is taken as the only condition.
             var topCondition = action.UIElement.TopLevelElement.QueryId.Condition;
-            foreach(var condition in (topCondition as AndCondition)?.Conditions ?? new[] { topCondition })
+            foreach(var condition in topCondition is AndCondition ? (topCondition as AndCondition).Conditions : new[] { topCondition })
             {
                 if(condition is PropertyCondition && (condition as PropertyCondition).PropertyName != "Name")
                 {
