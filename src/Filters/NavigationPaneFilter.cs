@@ -56,7 +56,7 @@ namespace AXExtension.Filters
             AXUtils.LoadManager("UIA");
             // Walks down from the desktop by fixed names. Any step that misses returns null, and
             // the next Child call gets null as its element.
-            var toolBar1 = 
+            var addressBarContainer = 
                 AXUtils.Child(
                     AXUtils.Child(
                         AXUtils.Child(
@@ -67,22 +67,22 @@ namespace AXExtension.Filters
                     ), "TopRow", "Pane"
                 ), "AddressBarContainer", "Pane"
             );
-            var toolBar2 = toolBar1.Child("ToolBar");
+            var toolBar = addressBarContainer.Child("ToolBar");
             // The toolbar is re-anchored to be found through MSAA under the top-level window, and
             // matched by control type alone.
-            toolBar2.QueryId.Ancestor = new UITechnologyElementRedirect(toolBar1, action.UIElement.TopLevelElement, Playback.GetCoreTechnologyManager("MSAA"), "MSAA");
-            toolBar2.QueryId.Condition = new AndCondition(
+            toolBar.QueryId.Ancestor = new UITechnologyElementRedirect(addressBarContainer, action.UIElement.TopLevelElement, Playback.GetCoreTechnologyManager("MSAA"), "MSAA");
+            toolBar.QueryId.Condition = new AndCondition(
                 new PropertyCondition("ControlType", "ToolBar")
                 );
             // The container is found by window class, instance number and control type instead of
             // by name.
-            toolBar1.QueryId.Condition = new AndCondition(
+            addressBarContainer.QueryId.Condition = new AndCondition(
                 new PropertyCondition("ClassName", "WindowsForms10.Window", PropertyConditionOperator.Contains),
                 new PropertyCondition("Instance", "35"),
                 new PropertyCondition("ControlType", "Window")
                 );
 
-            return new UITechnologyElementRedirect(toolBar2, action.UIElement.TopLevelElement, Playback.GetCoreTechnologyManager("MSAA"), "MSAA");
+            return new UITechnologyElementRedirect(toolBar, action.UIElement.TopLevelElement, Playback.GetCoreTechnologyManager("MSAA"), "MSAA");
         }
 
         /// <summary>
