@@ -26,14 +26,14 @@ namespace AXExtension.Filters
         protected override void Run(IUITestActionStack stack)
         {
             var dropdown = AXUtils.Parent(stack.Peek().UIElement);
-            var nsc = dropdown.QueryId.SearchConfigurations;
-            var sc = new string[nsc.Length + 1];
-            for(int i = 0; i < nsc.Length; i++)
+            var oldConfigurations = dropdown.QueryId.SearchConfigurations;
+            var newConfigurations = new string[oldConfigurations.Length + 1];
+            for(int i = 0; i < oldConfigurations.Length; i++)
             {
-                sc[i] = nsc[i];
+                newConfigurations[i] = oldConfigurations[i];
             }
-            sc[nsc.Length] = "AlwaysSearch";
-            dropdown.QueryId.SearchConfigurations = sc;
+            newConfigurations[oldConfigurations.Length] = "AlwaysSearch";
+            dropdown.QueryId.SearchConfigurations = newConfigurations;
         }
     }
 }
