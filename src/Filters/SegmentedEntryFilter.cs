@@ -42,8 +42,7 @@ namespace AXExtension.Filters
                 stack.Peek().UIElement.ClassName == "Uia.Button" &&
                 stack.Peek().UIElement.Name == "")
             {
-                var peekUI = stack.Peek().UIElement as UITechnologyElement;
-                var children = AXUtils.Children(AXUtils.Parent(peekUI));
+                var children = AXUtils.Children(AXUtils.Parent(stack.Peek().UIElement));
                 foreach(var child in children)
                 {
                     // The first child reporting any state beyond Default for the Focused query
