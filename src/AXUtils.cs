@@ -117,13 +117,13 @@ namespace AXExtension
             {
                 return null;
             }
-            var child = Manager.GetChildren(element, new PropertyCondition("ControlType", controltype));
-            while(child.MoveNext())
+            var children = Manager.GetChildren(element, new PropertyCondition("ControlType", controltype));
+            while(children.MoveNext())
             {
-                if(String.IsNullOrWhiteSpace((child.Current as IUITechnologyElement).Name) &&
-                    (child.Current as IUITechnologyElement).ControlTypeName == controltype)
+                if(String.IsNullOrWhiteSpace((children.Current as IUITechnologyElement).Name) &&
+                    (children.Current as IUITechnologyElement).ControlTypeName == controltype)
                 {
-                    return (child.Current as IUITechnologyElement);
+                    return (children.Current as IUITechnologyElement);
                 }
             }
             return null;
