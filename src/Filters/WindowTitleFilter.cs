@@ -85,7 +85,7 @@ namespace AXExtension.Filters
                 // gaps are dropped.
                 if(length > 1)
                 {
-                    strings.Add(str.Substring(left, right - left));
+                    strings.Add(str.Substring(left, length));
                 }
             }
             return strings;
